@@ -28,7 +28,7 @@ namespace SIM_DAL
             }
             else {
 
-                string copyPath = @"D://Bentley//Csharp//DataBase//meshData.db";
+                string copyPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(DBDataUtil).Assembly.Location), "DataBase", "meshData.db");
                 System.IO.File.Copy(copyPath, dbpath);
             }          
         }

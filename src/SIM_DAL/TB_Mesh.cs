@@ -131,10 +131,9 @@ namespace SIM_DAL
                 arrSql.Add(getSQL(allModel[i]));
             }
 
-            // The result of the transaction is discarded.
-            DbHelperSQLite.ExecuteSqlTran(arrSql);
+            // The rows inserted, or 0 when the transaction rolled back.
+            rows = DbHelperSQLite.ExecuteSqlTran(arrSql);
 
-            // rows is never changed, so this method always returns 0 whatever was inserted.
             return rows;
         }
 

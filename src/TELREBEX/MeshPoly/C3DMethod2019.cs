@@ -62,7 +62,7 @@ namespace TELREBEX.MeshPoly
                 TransformInfo transInfo = new TransformInfo(DTransform3d.FromTranslation(new DVector3d(1000, 2000, 3000)));
                 ele.ApplyTransform(transInfo);
             }
-            app.RedrawAllViews(MsdDrawingMode.Normal);
+            app.RedrawAllViews(MsdDrawingMode.msdDrawingModeNormal);
         }
         /// <summary>
         /// Installs the interactive point tool; the work happens in that tool's callbacks.
@@ -724,6 +724,7 @@ namespace TELREBEX.MeshPoly
         public override void AnnounceElementMatSymbology(Bentley.DgnPlatformNET.ElementMatSymbology matSymb)
         {
             uint colorint = matSymb.FillColor;
+            rgbtC = new RGBTcls();
             MeshSoildClassUtil.ConvertIntToByteArray(colorint,ref  rgbtC);
         }
 
@@ -735,7 +736,7 @@ namespace TELREBEX.MeshPoly
 
             cPolyFace.Transform(ref curTf, false);
             allPolyHeader.Add(cPolyFace);
-            // The same rgbtC field is added for each mesh.
+            // Each mesh gets the colour object of the latest announcement.
             allColors.Add(rgbtC);
             return BentleyStatus.Success;
         }
