@@ -297,7 +297,7 @@ namespace SQLiteUtility
             using (SQLiteConnection conn = new SQLiteConnection(connectionString))
             {
                 SQLiteCommand cmd = new SQLiteCommand(SQLString,conn);
-                SQLiteParameter myParameter = new SQLiteParameter("@content", System.Data.SqlDbType.NText);
+                SQLiteParameter myParameter = new SQLiteParameter("@content", DbType.String);
                 myParameter.Value = content;
                 cmd.Parameters.Add(myParameter);
                 try
@@ -328,7 +328,7 @@ namespace SQLiteUtility
             using (SQLiteConnection conn = new SQLiteConnection(connectionString))
             {
                 SQLiteCommand cmd = new SQLiteCommand(SQLString,conn);
-                SQLiteParameter myParameter = new SQLiteParameter("@content", System.Data.SqlDbType.NText);
+                SQLiteParameter myParameter = new SQLiteParameter("@content", DbType.String);
                 myParameter.Value = content;
                 cmd.Parameters.Add(myParameter);
                 try
@@ -368,7 +368,7 @@ namespace SQLiteUtility
             using (SQLiteConnection conn = new SQLiteConnection(connectionString))
             {
                 SQLiteCommand cmd = new SQLiteCommand(strSQL,conn);
-                System.Data.SQLite.SQLiteParameter myParameter = new SQLiteParameter("@fs", System.Data.SqlDbType.Image);
+                System.Data.SQLite.SQLiteParameter myParameter = new SQLiteParameter("@fs", DbType.Binary);
                 myParameter.Value = fs;
                 cmd.Parameters.Add(myParameter);
                 try

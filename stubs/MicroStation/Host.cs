@@ -16,6 +16,12 @@ namespace Bentley.MstnPlatformNET
 {
     public static class Host
     {
+        // An error in a form's event reaches the keyin's caller instead of a dialog that keeps the loop waiting.
+        static Host()
+        {
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.ThrowException);
+        }
+
         public static int Main(string[] args)
         {
             if (args.Length < 2)
