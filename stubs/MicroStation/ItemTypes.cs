@@ -55,7 +55,7 @@ namespace Bentley.DgnPlatformNET
 
     public class CustomProperty
     {
-        public enum TypeKind { String, Integer, Double, Boolean }
+        public enum TypeKind { String }
         public string Name { get; private set; }
         public TypeKind Type { get; set; }
         public object DefaultValue { get; set; }
