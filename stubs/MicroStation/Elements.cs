@@ -8,7 +8,7 @@ namespace Bentley.DgnPlatformNET.Elements
 {
     public abstract class Element
     {
-        public DgnModel DgnModel { get; private set; }
+        internal DgnModel DgnModel { get; private set; }
         public ElementId ElementId { get; internal set; }
         public abstract MSElementType ElementType { get; }
         /// <summary>Host side: the colour's index in the file's colour table, and its transparency.</summary>

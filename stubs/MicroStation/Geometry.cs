@@ -74,7 +74,7 @@ namespace Bentley.GeometryNET
             return new DTransform3d(DMatrix3d.Multiply(a.matrix, b.matrix),
                 new DVector3d(t.X + a.translation.X, t.Y + a.translation.Y, t.Z + a.translation.Z));
         }
-        public DPoint3d Multiply(DPoint3d p)
+        internal DPoint3d Multiply(DPoint3d p)
         {
             DVector3d v = matrix.Multiply(new DVector3d(p.X, p.Y, p.Z));
             return new DPoint3d(v.X + translation.X, v.Y + translation.Y, v.Z + translation.Z);
@@ -105,7 +105,7 @@ namespace Bentley.GeometryNET
         {
             Center = center; Vector0 = vector0; Vector90 = vector90; Start = start; Sweep = sweep;
         }
-        public DPoint3d PointAtAngle(double t)
+        internal DPoint3d PointAtAngle(double t)
         {
             double c = Math.Cos(t), s = Math.Sin(t);
             return new DPoint3d(Center.X + c * Vector0.X + s * Vector90.X, Center.Y + c * Vector0.Y + s * Vector90.Y,

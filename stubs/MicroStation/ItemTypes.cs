@@ -59,7 +59,7 @@ namespace Bentley.DgnPlatformNET
         public string Name { get; private set; }
         public TypeKind Type { get; set; }
         public object DefaultValue { get; set; }
-        public int Priority { get; private set; }
+        private int Priority;
         internal CustomProperty(string name) { Name = name; }
         public bool IncrementPriority()
         {
