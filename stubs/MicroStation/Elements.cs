@@ -14,8 +14,8 @@ namespace Bentley.DgnPlatformNET.Elements
         /// <summary>Host side: the colour's index in the file's colour table, and its transparency.</summary>
         public int ColorIndex { get; set; }
         public byte Transparency { get; set; }
-        internal readonly List<DgnEC.CustomItemInstance> items = new List<DgnEC.CustomItemInstance>();
-        internal readonly List<DgnEC.CustomItemInstance> scheduled = new List<DgnEC.CustomItemInstance>();
+        internal List<DgnEC.CustomItemInstance> items = new List<DgnEC.CustomItemInstance>();
+        internal List<DgnEC.CustomItemInstance> scheduled = new List<DgnEC.CustomItemInstance>();
 
         protected Element(DgnModel model) { DgnModel = model; }
 
@@ -46,6 +46,16 @@ namespace Bentley.DgnPlatformNET.Elements
             return BentleyStatus.Success;
         }
         internal abstract void Transform(DTransform3d transform);
+        /// <summary>A copy in memory, as the model hands out: its edits reach the model only through ReplaceInModel.</summary>
+        internal Element Copy()
+        {
+            Element copy = (Element)MemberwiseClone();
+            copy.items = items.ConvertAll(i => i.Copy());
+            copy.scheduled = new List<DgnEC.CustomItemInstance>();
+            copy.CopyGeometry();
+            return copy;
+        }
+        internal virtual void CopyGeometry() { }
         /// <summary>Host side: the points that define the element, in model coordinates.</summary>
         public abstract IEnumerable<DPoint3d> GetPoints();
     }
@@ -65,6 +75,7 @@ namespace Bentley.DgnPlatformNET.Elements
         internal List<CurvePrimitive> primitives = new List<CurvePrimitive>();
         protected CurveElement(DgnModel model) : base(model) { }
         public CurveVector GetCurveVector() { return new CurveVector(primitives); }
+        internal override void CopyGeometry() { primitives = new List<CurvePrimitive>(primitives); }
         internal override void Transform(DTransform3d transform)
         {
             primitives = primitives.ConvertAll(p => p.Transformed(transform));
@@ -141,10 +152,16 @@ namespace Bentley.DgnPlatformNET.Elements
 
     public class MeshHeaderElement : DisplayableElement
     {
-        internal readonly PolyfaceHeader mesh = new PolyfaceHeader();
+        internal PolyfaceHeader mesh = new PolyfaceHeader();
         public MeshHeaderElement(DgnModel model, Element template, PolyfaceHeader meshData) : base(model)
         {
             mesh.CopyFrom(meshData);
+        }
+        internal override void CopyGeometry()
+        {
+            PolyfaceHeader own = new PolyfaceHeader();
+            own.CopyFrom(mesh);
+            mesh = own;
         }
         public override MSElementType ElementType { get { return MSElementType.MeshHeader; } }
         internal override void Transform(DTransform3d transform) { mesh.Transform(ref transform, false); }

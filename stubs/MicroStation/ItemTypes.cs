@@ -1,5 +1,6 @@
 // Stand-in for MicroStation's item type API (Bentley.DgnPlatformNET and its DgnEC namespace):
 // libraries of item types kept in the design file, and custom item instances on elements.
+using System.Collections;
 using System.Collections.Generic;
 using Bentley.DgnPlatformNET.DgnEC;
 using Bentley.DgnPlatformNET.Elements;
@@ -34,7 +35,7 @@ namespace Bentley.DgnPlatformNET
         }
     }
 
-    public class ItemType
+    public class ItemType : IEnumerable<CustomProperty>
     {
         private readonly List<CustomProperty> properties = new List<CustomProperty>();
         public ItemTypeLibrary Library { get; private set; }
@@ -49,8 +50,9 @@ namespace Bentley.DgnPlatformNET
         }
         public CustomProperty GetPropertyByName(string name) { return properties.Find(p => p.Name == name); }
         public bool RemoveProperty(CustomProperty property) { return properties.Remove(property); }
-        /// <summary>Walks a copy, so properties can be removed on the way.</summary>
-        public IEnumerator<CustomProperty> GetEnumerator() { return new List<CustomProperty>(properties).GetEnumerator(); }
+        /// <summary>Walks the properties themselves, so a property removed on the way ends the walk with an error.</summary>
+        public IEnumerator<CustomProperty> GetEnumerator() { return properties.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
     public class CustomProperty

@@ -37,7 +37,10 @@ namespace Bentley.DgnPlatformNET
         public DgnFile() { Model = new DgnModel(this); }
     }
 
-    /// <summary>The elements of a model in the order they were added, and its selection set.</summary>
+    /// <summary>
+    /// The elements of a model in the order they were added, and its selection set. An element found
+    /// or read here is a copy; the model keeps its own until ReplaceInModel or DeleteFromModel.
+    /// </summary>
     public class DgnModel
     {
         private readonly List<Element> elements = new List<Element>();
@@ -55,12 +58,12 @@ namespace Bentley.DgnPlatformNET
         }
         internal bool Remove(Element element)
         {
-            SelectedElements.Remove(element);
-            return elements.Remove(element);
+            SelectedElements.RemoveAll(e => (long)e.ElementId == (long)element.ElementId);
+            return elements.RemoveAll(e => (long)e.ElementId == (long)element.ElementId) > 0;
         }
         internal bool Replace(Element oldElement, Element newElement)
         {
-            int index = elements.IndexOf(oldElement);
+            int index = elements.FindIndex(e => (long)e.ElementId == (long)oldElement.ElementId);
             if (index < 0)
                 return false;
             elements[index] = newElement;
@@ -68,9 +71,10 @@ namespace Bentley.DgnPlatformNET
         }
         public Element FindElementById(ElementId id)
         {
-            return elements.Find(e => (long)e.ElementId == (long)id);
+            Element found = elements.Find(e => (long)e.ElementId == (long)id);
+            return found == null ? null : found.Copy();
         }
-        public List<Element> GetGraphicElements() { return new List<Element>(elements); }
+        public List<Element> GetGraphicElements() { return elements.ConvertAll(e => e.Copy()); }
     }
 
     public struct RgbColorDef

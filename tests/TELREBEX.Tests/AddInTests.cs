@@ -29,8 +29,8 @@ namespace TELREBEX.Tests
 
             model.SelectedElements.Add(selected);
             Keyin("TELREBEX SETLINECIR");
-            Assert.Equal(new[] { P(1000, 2000, 3000), P(1010, 2000, 3000) }, selected.GetPoints());
-            Assert.Equal(new[] { P(0, 0), P(10, 0) }, other.GetPoints());
+            Assert.Equal(new[] { P(1000, 2000, 3000), P(1010, 2000, 3000) }, model.FindElementById(selected.ElementId).GetPoints());
+            Assert.Equal(new[] { P(0, 0), P(10, 0) }, model.FindElementById(other.ElementId).GetPoints());
         }
 
         [Fact]
@@ -126,6 +126,7 @@ namespace TELREBEX.Tests
             Assert.Equal("", ItemTypeUtil.PropertyGet(line, "材料属性", "附加属性", "ID"));
 
             ItemTypeUtil.ItemTypeAttach(line, "A-7", 12.5);
+            line = (LineElement)model.FindElementById(line.ElementId);
             Assert.True(ItemTypeUtil.IsLibName(line, "材料属性", "附加属性"));
             Assert.Equal("A-7", ItemTypeUtil.PropertyGet(line, "材料属性", "附加属性", "ID"));
             Assert.Equal(12.5.ToString(), ItemTypeUtil.PropertyGet(line, "材料属性", "附加属性", "Length"));

@@ -61,6 +61,7 @@ namespace TELREBEX.MeshPoly
 
                 TransformInfo transInfo = new TransformInfo(DTransform3d.FromTranslation(new DVector3d(1000, 2000, 3000)));
                 ele.ApplyTransform(transInfo);
+                ele.ReplaceInModel(ele);
             }
             app.RedrawAllViews(MsdDrawingMode.msdDrawingModeNormal);
         }

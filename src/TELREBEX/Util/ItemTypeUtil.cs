@@ -176,7 +176,7 @@ namespace TELREBEX.Util
 
             ItemType itemType = itemTypeLib.GetItemTypeByName(itemTypeName);
 
-            IEnumerator<CustomProperty> props = itemType.GetEnumerator();
+            IEnumerator<CustomProperty> props = new List<CustomProperty>(itemType).GetEnumerator();
             while (props.MoveNext())
             {
                 itemType.RemoveProperty(props.Current);
