@@ -101,11 +101,11 @@ namespace TELREBEX.Tests
         public void TranformProClsReadsACellAndLeavesAPlainElementAlone()
         {
             DgnModel model = New();
-            CellHeaderElement cell = new CellHeaderElement(model, P(1500, 0), new DMatrix3d(0, -1, 0, 1, 0, 0, 0, 0, 1), new DVector3d(2, 2, 2), new Element[0]);
+            CellHeaderElement cell = new CellHeaderElement(model, P(1500, 0), new DMatrix3d(0, -1, 0, 1, 0, 0, 0, 0, 1), new DVector3d(2, 1, 1), new Element[0]);
             LineElement line = new LineElement(model, null, new DSegment3d(P(0, 0), P(10, 0)));
 
             TranformProCls fromCell = new TranformProCls(cell);
-            Assert.Equal("0.000000,2.000000,0.000000,0,-2.000000,0.000000,0.000000,0,0.000000,0.000000,2.000000,0,1.500000,0.000000,0.000000,1", fromCell.getMatrix4(1000));
+            Assert.Equal("0.000000,2.000000,0.000000,0,-1.000000,0.000000,0.000000,0,0.000000,0.000000,1.000000,0,1.500000,0.000000,0.000000,1", German(() => fromCell.getMatrix4(1000)));
             fromCell.SetCurPro(line);
             Assert.Equal(new[] { P(1500, 0), P(1500, 20) }, line.GetPoints());
 

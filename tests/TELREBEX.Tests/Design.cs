@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Bentley.DgnPlatformNET;
 using Bentley.GeometryNET;
 using Bentley.MstnPlatformNET;
@@ -40,6 +42,15 @@ namespace TELREBEX.Tests
             try { action(); }
             finally { Console.SetOut(old); }
             return output.ToString();
+        }
+
+        /// <summary>Runs the function with the thread's culture set to de-DE, whose decimal mark is a comma.</summary>
+        public static T German<T>(Func<T> function)
+        {
+            CultureInfo old = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try { return function(); }
+            finally { Thread.CurrentThread.CurrentCulture = old; }
         }
 
         public static string Keyin(string keyin)

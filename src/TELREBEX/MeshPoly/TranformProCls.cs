@@ -1,6 +1,7 @@
 using Bentley.DgnPlatformNET;
 using Bentley.DgnPlatformNET.Elements;
 using Bentley.GeometryNET;
+using System.Globalization;
 namespace TELREBEX.MeshPoly
 {
     /// <summary>
@@ -63,7 +64,7 @@ namespace TELREBEX.MeshPoly
             DTransform3d moveMatrix = DTransform3d.FromTranslation(oriPt);
             // Order matters: scale first, then orientation, then translation to the origin, so the
             // origin itself is never scaled or rotated.
-            DTransform3d tempMatrix = DTransform3d.Multiply(sizeMatrix, proMatrix);
+            DTransform3d tempMatrix = DTransform3d.Multiply(proMatrix, sizeMatrix);
             tempMatrix = DTransform3d.Multiply(moveMatrix, tempMatrix);
             resEle.ApplyTransform(new TransformInfo(tempMatrix));
         }
@@ -92,7 +93,7 @@ namespace TELREBEX.MeshPoly
             // an origin of (1500,0,0) with sVal 1000 gives a translation of 1.5. An sVal of zero
             // produces infinite or NaN values.
             DTransform3d moveMatrix = DTransform3d.FromTranslation(new DPoint3d(oriPt.X / sVal, oriPt.Y / sVal, oriPt.Z / sVal));
-            DTransform3d tempMatrix = DTransform3d.Multiply(sizeMatrix, proMatrix);
+            DTransform3d tempMatrix = DTransform3d.Multiply(proMatrix, sizeMatrix);
             tempMatrix = DTransform3d.Multiply(moveMatrix, tempMatrix);
             double _tempa, _tempb, _tempc, _tempd;
             double _tempe, _tempf, _tempg, _temph;
@@ -101,11 +102,11 @@ namespace TELREBEX.MeshPoly
                 out _tempg, out _temph, out _tempi, out _tempj, out _tempk, out _templ);
             // The output is column by column: each 3x4 row becomes a column, and the translation
             // (d,h,l) comes last followed by 1. Values are formatted with six decimals in the
-            // current culture.
-            string stagemat = _tempa.ToString("0.000000") + "," + _tempe.ToString("0.000000") + "," + _tempi.ToString("0.000000") + ",0,"
-                    + _tempb.ToString("0.000000") + "," + _tempf.ToString("0.000000") + "," + _tempj.ToString("0.000000") + ",0,"
-                    + _tempc.ToString("0.000000") + "," + _tempg.ToString("0.000000") + "," + _tempk.ToString("0.000000") + ",0,"
-                    + _tempd.ToString("0.000000") + "," + _temph.ToString("0.000000") + "," + _templ.ToString("0.000000") + ",1";
+            // invariant culture, so the commas only separate the values.
+            string stagemat = _tempa.ToString("0.000000", CultureInfo.InvariantCulture) + "," + _tempe.ToString("0.000000", CultureInfo.InvariantCulture) + "," + _tempi.ToString("0.000000", CultureInfo.InvariantCulture) + ",0,"
+                    + _tempb.ToString("0.000000", CultureInfo.InvariantCulture) + "," + _tempf.ToString("0.000000", CultureInfo.InvariantCulture) + "," + _tempj.ToString("0.000000", CultureInfo.InvariantCulture) + ",0,"
+                    + _tempc.ToString("0.000000", CultureInfo.InvariantCulture) + "," + _tempg.ToString("0.000000", CultureInfo.InvariantCulture) + "," + _tempk.ToString("0.000000", CultureInfo.InvariantCulture) + ",0,"
+                    + _tempd.ToString("0.000000", CultureInfo.InvariantCulture) + "," + _temph.ToString("0.000000", CultureInfo.InvariantCulture) + "," + _templ.ToString("0.000000", CultureInfo.InvariantCulture) + ",1";
             return stagemat;
         }
     }
