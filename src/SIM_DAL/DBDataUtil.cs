@@ -57,9 +57,9 @@ namespace SIM_DAL
                         p.I_PtIndex = j;
                         string[] ap = pts0.Split(' ');
 
-                        p.F_PtX = double.Parse(ap[1]);
-                        p.F_PtY = double.Parse(ap[2]);
-                        p.F_PtZ = double.Parse(ap[3]);
+                        p.F_PtX = double.Parse(ap[1], System.Globalization.CultureInfo.InvariantCulture);
+                        p.F_PtY = double.Parse(ap[2], System.Globalization.CultureInfo.InvariantCulture);
+                        p.F_PtZ = double.Parse(ap[3], System.Globalization.CultureInfo.InvariantCulture);
 
                         pts.Add(p);
 
@@ -97,9 +97,9 @@ namespace SIM_DAL
                         p.I_PtIndex = j;
                         string[] ap = pts0.Split(' ');
 
-                        p.F_PtX = double.Parse(ap[1]);
-                        p.F_PtY = double.Parse(ap[2]);
-                        p.F_PtZ = double.Parse(ap[3]);
+                        p.F_PtX = double.Parse(ap[1], System.Globalization.CultureInfo.InvariantCulture);
+                        p.F_PtY = double.Parse(ap[2], System.Globalization.CultureInfo.InvariantCulture);
+                        p.F_PtZ = double.Parse(ap[3], System.Globalization.CultureInfo.InvariantCulture);
 
                         pts.Add(p);
 
@@ -116,7 +116,7 @@ namespace SIM_DAL
                             string[] ss = pts0.Split(' ');
 
                             mat.C_RGB = ss[1];
-                            mat.F_Opacity = double.Parse(ss[2]);
+                            mat.F_Opacity = double.Parse(ss[2], System.Globalization.CultureInfo.InvariantCulture);
 
                             bool abc =false ;
 

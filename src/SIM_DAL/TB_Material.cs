@@ -29,9 +29,9 @@ namespace SIM_DAL
             // Null C_RGB becomes an empty string and single quotes are doubled, so the quoted
             // literal stays closed.
             str3 = "'" + (model.C_RGB ?? "").Replace("'", "''") + "',";
-            // F_Opacity uses the current culture in ToString, so 0.5 can come out as "0,5" on a
-            // machine whose decimal separator is a comma.
-            str4 = "'" + model.F_Opacity.ToString() + "'";
+            // F_Opacity uses the invariant culture, so 0.5 stays "0.5" and is stored as a number
+            // on a machine whose decimal separator is a comma.
+            str4 = "'" + model.F_Opacity.ToString(System.Globalization.CultureInfo.InvariantCulture) + "'";
 
             string strSql;
             strSql = "insert into TB_Material(I_GeoID,I_MaterialID,C_RGB,F_Opacity) values (";

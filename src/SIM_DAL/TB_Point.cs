@@ -24,11 +24,11 @@ namespace SIM_DAL
 
             str_I_GeoID = "'" + model.I_GeoID.ToString() + "',";
             str_I_PtIndex = "'" + model.I_PtIndex.ToString() + "',";
-            // Coordinates use culture-dependent ToString, so a comma decimal separator would put
-            // text like "1,5" into the statement.
-            str_F_PtX = "'" + model.F_PtX.ToString() + "',";
-            str_F_PtY = "'" + model.F_PtY.ToString() + "',";
-            str_F_PtZ = "'" + model.F_PtZ.ToString() + "'";
+            // Coordinates use the invariant culture, so a comma decimal separator never puts text
+            // like "1,5" into the statement.
+            str_F_PtX = "'" + model.F_PtX.ToString(System.Globalization.CultureInfo.InvariantCulture) + "',";
+            str_F_PtY = "'" + model.F_PtY.ToString(System.Globalization.CultureInfo.InvariantCulture) + "',";
+            str_F_PtZ = "'" + model.F_PtZ.ToString(System.Globalization.CultureInfo.InvariantCulture) + "'";
 
             string strSql;
             strSql = "insert into TB_Point(I_GeoID,I_PtIndex,F_PtX,F_PtY,F_PtZ) values (";

@@ -19,7 +19,7 @@ namespace TELREBEX.Tests
         {
             DgnModel model = New();
             TempDir();
-            LineStringElement line = new LineStringElement(model, null, new[] { P(0, 0), P(1000, 0), P(1000, 2000) }) { ColorIndex = 5 };
+            LineStringElement line = new LineStringElement(model, null, new[] { P(0, 0), P(1000, 0), P(1000, 2500) }) { ColorIndex = 5 };
             line.AddToModel();
             ItemTypeUtil.ItemTypeAttach(line, "L-1", 3000);
             new MeshHeaderElement(model, null, Triangle(0)) { ColorIndex = 5, Transparency = 51 }.AddToModel();
@@ -29,9 +29,9 @@ namespace TELREBEX.Tests
                 new MeshHeaderElement(model, null, Triangle(1000)) { ColorIndex = 10 }
             }).AddToModel();
 
-            Keyin("TELREBEX TESTMESHSOLIDFORM");
+            German(() => Keyin("TELREBEX TESTMESHSOLIDFORM"));
 
-            Assert.Equal("l 1\nt 0.0000 0.0000 0.0000\nt 1.0000 0.0000 0.0000\nt 1.0000 2.0000 0.0000\nm rgb(255,0,0) 1\nle\np 1;L-1;\nlie\n"
+            Assert.Equal("l 1\nt 0.0000 0.0000 0.0000\nt 1.0000 0.0000 0.0000\nt 1.0000 2.5000 0.0000\nm rgb(255,0,0) 1\nle\np 1;L-1;\nlie\n"
                 + "s 1\nv 0.0000 0.0000 0.0000\nv 1.0000 0.0000 0.0000\nv 0.0000 1.0000 0.0000\nm rgb(255,0,0) 0.8\nf 0 1 2\nse\np " + Identity + " 2;;\nie\n"
                 + "s 2\nv 1.0000 0.0000 0.0000\nv 2.0000 0.0000 0.0000\nv 1.0000 1.0000 0.0000\nv 2.0000 0.0000 0.0000\nv 3.0000 0.0000 0.0000\nv 2.0000 1.0000 0.0000\n"
                 + "m rgb(255,0,0) 1\nf 0 1 2\nm rgb(204,51,0) 1\nf 3 4 5\nse\np " + Identity + " 3;;\nie\n", File.ReadAllText("SIM.txt"));
@@ -39,7 +39,7 @@ namespace TELREBEX.Tests
             Assert.Equal(new[] { "1|0|0|0|" + Identity + "|L-1", "2|1|1|0|" + Identity + "|", "3|2|1|0|" + Identity + "|" }, Rows("select * from TB_Mesh"));
             Assert.Equal(new[] { "1|0|rgb(255,0,0)|0.8", "2|0|rgb(255,0,0)|1", "2|1|rgb(204,51,0)|1" }, Rows("select * from TB_Material"));
             Assert.Equal(new[] { "1|0|0|1|2|0,0,1", "2|0|0|1|2|0,0,1", "2|1|3|4|5|0,0,1" }, Rows("select * from TB_Face"));
-            Assert.Equal(new[] { "0|0|0|0|0", "0|1|1|0|0", "0|2|1|2|0" }, Rows("select * from TB_Point where I_GeoID = 0"));
+            Assert.Equal(new[] { "0|0|0|0|0", "0|1|1|0|0", "0|2|1|2.5|0" }, Rows("select * from TB_Point where I_GeoID = 0"));
             Assert.Equal(new[] { "12" }, Rows("select count(*) from TB_Point"));
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
@@ -355,11 +356,10 @@ namespace TELREBEX.MeshPoly
                 curzVal = (pt.Z - oriPt.Z) / scaleVal;
 
                 string str = "t";
-                // ToString with a format uses the current culture, so the decimal mark can be a
-                // comma on some systems.
-                str = str + " " + curxVal.ToString("0.0000");
-                str = str + " " + curyVal.ToString("0.0000");
-                str = str + " " + curzVal.ToString("0.0000");
+                // The invariant culture keeps the decimal mark a point on every system.
+                str = str + " " + curxVal.ToString("0.0000", CultureInfo.InvariantCulture);
+                str = str + " " + curyVal.ToString("0.0000", CultureInfo.InvariantCulture);
+                str = str + " " + curzVal.ToString("0.0000", CultureInfo.InvariantCulture);
                 str += "\n";
 
                 curProStr.all_PtStr.Add(str);
@@ -386,9 +386,9 @@ namespace TELREBEX.MeshPoly
                 curzVal = (pt.Z - oriPt.Z) / scaleVal;
 
                 string str = "v";
-                str = str + " " + curxVal.ToString("0.0000");
-                str = str + " " + curyVal.ToString("0.0000");
-                str = str + " " + curzVal.ToString("0.0000");
+                str = str + " " + curxVal.ToString("0.0000", CultureInfo.InvariantCulture);
+                str = str + " " + curyVal.ToString("0.0000", CultureInfo.InvariantCulture);
+                str = str + " " + curzVal.ToString("0.0000", CultureInfo.InvariantCulture);
                 str += "\n";
 
                 curProStr.all_PtStr.Add(str);
@@ -456,9 +456,9 @@ namespace TELREBEX.MeshPoly
                     curzVal = (pt.Z - oriPt.Z) / scaleVal;
 
                     strtmp = "v";
-                    strtmp = strtmp + " " + curxVal.ToString("0.0000");
-                    strtmp = strtmp + " " + curyVal.ToString("0.0000");
-                    strtmp = strtmp + " " + curzVal.ToString("0.0000");
+                    strtmp = strtmp + " " + curxVal.ToString("0.0000", CultureInfo.InvariantCulture);
+                    strtmp = strtmp + " " + curyVal.ToString("0.0000", CultureInfo.InvariantCulture);
+                    strtmp = strtmp + " " + curzVal.ToString("0.0000", CultureInfo.InvariantCulture);
                     strtmp += "\n";
                     sw.Write(strtmp);
                 }
@@ -467,9 +467,9 @@ namespace TELREBEX.MeshPoly
                 foreach (DVector3d nor in meshNormals)
                 {
                     strtmp = "vn";
-                    strtmp = strtmp + " " + nor.X.ToString("0.0000");
-                    strtmp = strtmp + " " + nor.Y.ToString("0.0000");
-                    strtmp = strtmp + " " + nor.Z.ToString("0.0000");
+                    strtmp = strtmp + " " + nor.X.ToString("0.0000", CultureInfo.InvariantCulture);
+                    strtmp = strtmp + " " + nor.Y.ToString("0.0000", CultureInfo.InvariantCulture);
+                    strtmp = strtmp + " " + nor.Z.ToString("0.0000", CultureInfo.InvariantCulture);
                     strtmp += "\n";
                     sw.Write(strtmp);
                 }
@@ -477,9 +477,9 @@ namespace TELREBEX.MeshPoly
                 foreach (RgbFactor clr in colors)
                 {
                     strtmp = "vc";
-                    strtmp = strtmp + " " + clr.Red.ToString();
-                    strtmp = strtmp + " " + clr.Green.ToString();
-                    strtmp = strtmp + " " + clr.Blue.ToString();
+                    strtmp = strtmp + " " + clr.Red.ToString(CultureInfo.InvariantCulture);
+                    strtmp = strtmp + " " + clr.Green.ToString(CultureInfo.InvariantCulture);
+                    strtmp = strtmp + " " + clr.Blue.ToString(CultureInfo.InvariantCulture);
                     strtmp += "\n";
                     sw.Write(strtmp);
                 }
@@ -523,9 +523,9 @@ namespace TELREBEX.MeshPoly
                     curzVal = (pt.Z ) / scaleVal;
 
                     strtmp = "v";
-                    strtmp = strtmp + " " + curxVal.ToString("0.0000");
-                    strtmp = strtmp + " " + curyVal.ToString("0.0000");
-                    strtmp = strtmp + " " + curzVal.ToString("0.0000");
+                    strtmp = strtmp + " " + curxVal.ToString("0.0000", CultureInfo.InvariantCulture);
+                    strtmp = strtmp + " " + curyVal.ToString("0.0000", CultureInfo.InvariantCulture);
+                    strtmp = strtmp + " " + curzVal.ToString("0.0000", CultureInfo.InvariantCulture);
                     strtmp += "\n";
                     sw.Write(strtmp);
                 }
@@ -533,9 +533,9 @@ namespace TELREBEX.MeshPoly
                 foreach (DVector3d nor in meshNormals)
                 {
                     strtmp = "vn";
-                    strtmp = strtmp + " " + nor.X.ToString("0.0000");
-                    strtmp = strtmp + " " + nor.Y.ToString("0.0000");
-                    strtmp = strtmp + " " + nor.Z.ToString("0.0000");
+                    strtmp = strtmp + " " + nor.X.ToString("0.0000", CultureInfo.InvariantCulture);
+                    strtmp = strtmp + " " + nor.Y.ToString("0.0000", CultureInfo.InvariantCulture);
+                    strtmp = strtmp + " " + nor.Z.ToString("0.0000", CultureInfo.InvariantCulture);
                     strtmp += "\n";
                     sw.Write(strtmp);
                 }
@@ -543,9 +543,9 @@ namespace TELREBEX.MeshPoly
                 foreach (RgbFactor clr in colors)
                 {
                     strtmp = "vc";
-                    strtmp = strtmp + " " + clr.Red.ToString();
-                    strtmp = strtmp + " " + clr.Green.ToString();
-                    strtmp = strtmp + " " + clr.Blue.ToString();
+                    strtmp = strtmp + " " + clr.Red.ToString(CultureInfo.InvariantCulture);
+                    strtmp = strtmp + " " + clr.Green.ToString(CultureInfo.InvariantCulture);
+                    strtmp = strtmp + " " + clr.Blue.ToString(CultureInfo.InvariantCulture);
                     strtmp += "\n";
                     sw.Write(strtmp);
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 
 using Bentley.DgnPlatformNET;
@@ -79,7 +80,7 @@ namespace TELREBEX.MeshPoly
                     for (int i = 0; i < phList.Count; i++)
                     {
                         RGBTcls rgbt = colorList[i];
-                        string matStr = "m rgb(" + rgbt.R + "," + rgbt.G + "," + rgbt.B + ") " + (1 - rgbt.T / 255.0) + "\n";
+                        string matStr = "m rgb(" + rgbt.R + "," + rgbt.G + "," + rgbt.B + ") " + (1 - rgbt.T / 255.0).ToString(CultureInfo.InvariantCulture) + "\n";
                         MeshSoildClassUtil.WriteTelreBex(ref curProStr, matStr, phList[i], 1000);
                     }
                     curProStr.eleNum = phList.Count;
