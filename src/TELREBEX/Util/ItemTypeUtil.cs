@@ -15,9 +15,9 @@ namespace TELREBEX.Util
         {
             // 如果不存在 ItemTypeLibrary, 创建一个新的.
             ItemTypeLibrary itemTypeLib = ItemTypeLibrary.FindByName(itemLibName, Session.Instance.GetActiveDgnFile());
-            // A library created here gets only the default properties InstallationID and
+            // A library or type created here gets only the default properties InstallationID and
             // InnerInstallationID, because no property names are passed on.
-            if (null == itemTypeLib)
+            if (null == itemTypeLib || null == itemTypeLib.GetItemTypeByName(itemTypeName))
                 itemTypeLib = ItemTypeCreate(itemLibName, itemTypeName);
 
             ItemType itemType = itemTypeLib.GetItemTypeByName(itemTypeName);
@@ -118,9 +118,9 @@ namespace TELREBEX.Util
         }
 
         /// <summary>
-        /// The library and type are created only when the library is missing. ID and Length are
-        /// both stored as text. length.ToString() follows the current culture, so 12.5 may be
-        /// written as "12,5".
+        /// The type is created, in a new library if need be, only when it is missing. ID and
+        /// Length are both stored as text. length.ToString() follows the current culture, so 12.5
+        /// may be written as "12,5".
         /// </summary>
         public static void ItemTypeAttach(Element element, string id, double length)
         {
@@ -130,7 +130,7 @@ namespace TELREBEX.Util
             string[] sPropertys = new string[] { "ID", "Length" };
             DgnFile file = Session.Instance.GetActiveDgnFile();
             ItemTypeLibrary itemTypeLib = ItemTypeLibrary.FindByName(itemLibName, file);
-            if (null == itemTypeLib)
+            if (null == itemTypeLib || null == itemTypeLib.GetItemTypeByName(itemTypeName))
             {
                 ItemTypeCreate(itemLibName, itemTypeName, sPropertys);
             }
