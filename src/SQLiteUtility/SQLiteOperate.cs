@@ -471,6 +471,7 @@ namespace SQLiteUtility
             }
             catch (System.Data.SQLite.SQLiteException e)
             {
+                conn.Close();
                 throw e;
             }
 
@@ -535,9 +536,17 @@ namespace SQLiteUtility
             SQLiteConnection conn = new SQLiteConnection(connectionString);
             conn.Open();
             SQLiteDataReader returnReader;
-            SQLiteCommand command = BuildQueryCommand(conn, storedProcName, parameters);
-            command.CommandType = CommandType.StoredProcedure;
-            returnReader = command.ExecuteReader(CommandBehavior.CloseConnection);
+            try
+            {
+                SQLiteCommand command = BuildQueryCommand(conn, storedProcName, parameters);
+                command.CommandType = CommandType.StoredProcedure;
+                returnReader = command.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                conn.Close();
+                throw;
+            }
             return returnReader;
         }
         /// <summary>
