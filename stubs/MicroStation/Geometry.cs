@@ -33,12 +33,6 @@ namespace Bentley.GeometryNET
             m = new[] { a, b, c, d, e, f, g, h, i };
         }
         internal double this[int row, int col] { get { return m == null ? (row == col ? 1 : 0) : m[row * 3 + col]; } }
-        public void Get(out double a, out double b, out double c, out double d, out double e, out double f, out double g, out double h, out double i)
-        {
-            a = this[0, 0]; b = this[0, 1]; c = this[0, 2];
-            d = this[1, 0]; e = this[1, 1]; f = this[1, 2];
-            g = this[2, 0]; h = this[2, 1]; i = this[2, 2];
-        }
         internal static DMatrix3d Multiply(DMatrix3d x, DMatrix3d y)
         {
             double[] r = new double[9];

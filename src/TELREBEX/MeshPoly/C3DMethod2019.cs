@@ -23,9 +23,6 @@ namespace TELREBEX.MeshPoly
         public static DPoint3d gFirPt = DPoint3d.Zero;
         public static void SetLineCir()
         {
-            
-            DgnModel dgnModel = Session.Instance.GetActiveDgnModel();
-
             //聚焦选择选项集中的元素  
             Bentley.Interop.MicroStationDGN.Application app = Bentley.MstnPlatformNET.InteropServices.Utilities.ComApp;
             Bentley.Interop.MicroStationDGN.ModelReference curMR = app.ActiveModelReference;
@@ -46,19 +43,11 @@ namespace TELREBEX.MeshPoly
             Bentley.Interop.MicroStationDGN.View myView = cursor.DataPointView;
             myView.UsesDisplaySet = true;
 
-            // Each selected element is moved by (1000, 2000, 3000) in model units. The matrix
-            // values built before the move are never passed to it.
+            // Each selected element is moved by (1000, 2000, 3000) in model units.
             while (enumerator.MoveNext())
             {
                 long id = enumerator.Current.ID;
                 Bentley.DgnPlatformNET.Elements.Element ele = Session.Instance.GetActiveDgnModel().FindElementById(new ElementId(ref id));
-                double value1, value2, value3, value4, value5, value6, value7, value8, value9;
-                DMatrix3d direction3d = DMatrix3d.Identity;
-                direction3d.Get(out value1, out value2, out value3, out value4, out value5, out value6, out value7, out value8, out value9);
-                direction3d = new DMatrix3d(2, 0, 0, 0, 4, 0, 0, 0, 1);
-                DTransform3d transform = DTransform3d.Identity;
-                transform = DTransform3d.FromTranslation(new DVector3d(1000, 2000, 3000));
-                direction3d = transform.Matrix;
 
                 TransformInfo transInfo = new TransformInfo(DTransform3d.FromTranslation(new DVector3d(1000, 2000, 3000)));
                 ele.ApplyTransform(transInfo);
