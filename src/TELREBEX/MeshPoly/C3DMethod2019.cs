@@ -582,7 +582,7 @@ namespace TELREBEX.MeshPoly
                 pEleColor = 88;
             Bentley.DgnPlatformNET.RgbColorDef rgb = colorMap.GetColor(pEleColor);
 
-            string col = ((int)rgb.R).ToString() + "," + ((int)rgb.G).ToString() + "," + ((int)rgb.B).ToString();
+            string col = rgb.R.ToString() + "," + rgb.G.ToString() + "," + rgb.B.ToString();
             col = "rgb(" + col + ")";
             return col;
         }
@@ -595,7 +595,7 @@ namespace TELREBEX.MeshPoly
             rgbtC.R = (byte)(m & 0xFF);
             rgbtC.G = (byte)((m & 0xFF00) >> 8);
             rgbtC.B = (byte)((m & 0xFF0000) >> 16);
-            rgbtC.T = (byte)(((uint)(m) & 0xFF000000) >> 24);
+            rgbtC.T = (byte)((m & 0xFF000000) >> 24);
             return true;
         }
         /// <summary>
@@ -609,7 +609,7 @@ namespace TELREBEX.MeshPoly
                 myColor = 88;
             RgbColorDef rgb = colorMap.GetColor(myColor);
 
-            string col = ((int)rgb.R).ToString() + "," + ((int)rgb.G).ToString() + "," + ((int)rgb.B).ToString();
+            string col = rgb.R.ToString() + "," + rgb.G.ToString() + "," + rgb.B.ToString();
             col = "rgb(" + col + ")";
             return col;
         }

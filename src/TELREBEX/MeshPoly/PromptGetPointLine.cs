@@ -143,7 +143,7 @@ namespace TELREBEX.MeshPoly
                 // Selection IDs come from the COM interop layer and are resolved to .NET elements
                 // in the active model. Only B-spline, complex string, line string, line and arc
                 // elements take part; anything else is ignored.
-                Element v = MeshClass.GetEleByID(Session.Instance.GetActiveDgnModel(), (long)enu.Current.ID);
+                Element v = MeshClass.GetEleByID(Session.Instance.GetActiveDgnModel(), enu.Current.ID);
                 if (v.ElementType == MSElementType.BSplineCurve)
                 {
                     list.Add(v);

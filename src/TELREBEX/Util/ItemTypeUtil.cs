@@ -148,7 +148,7 @@ namespace TELREBEX.Util
         public void ItemTypeAttach(ElementId elementId, string itemLibName , string itemTypeName, string sPropertyName, string sPropertyValue)
         {
             // 根据elementId找到element对象
-            Element element = (Session.Instance.GetActiveDgnModel() as DgnModel).FindElementById(elementId);
+            Element element = Session.Instance.GetActiveDgnModel().FindElementById(elementId);
             // 创建新的CustomItemHost对象
             CustomItemHost customItemHost = new CustomItemHost(element, true);
             // 检查是否已经存在相应的实例, 返回的IDgnECInstance对象可以编辑 CustomItem 属性.
