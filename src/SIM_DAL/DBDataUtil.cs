@@ -35,7 +35,7 @@ namespace SIM_DAL
 
         public static  void  WriteTelreBex(List<TELREBEX.MeshPoly.PolyHeadProString> allProStr )
         {
-            List<string> allss = new List<string>();
+            List<string> allSql = new List<string>();
             int i = -1;
             foreach (var item in allProStr)
             {               
@@ -50,12 +50,12 @@ namespace SIM_DAL
                 {
                     int j = 0;
 
-                    foreach (var pts0 in item.all_PtStr)
+                    foreach (var ptStr in item.all_PtStr)
                     {
                         SIM_Model.TB_Point p = new SIM_Model.TB_Point(i);
 
                         p.I_PtIndex = j;
-                        string[] ap = pts0.Split(' ');
+                        string[] ap = ptStr.Split(' ');
 
                         p.F_PtX = double.Parse(ap[1], System.Globalization.CultureInfo.InvariantCulture);
                         p.F_PtY = double.Parse(ap[2], System.Globalization.CultureInfo.InvariantCulture);
@@ -63,7 +63,7 @@ namespace SIM_DAL
 
                         pts.Add(p);
 
-                        allss.Add(TB_Point.getSQL(p));
+                        allSql.Add(TB_Point.getSQL(p));
                         j++;
                     }
 
@@ -83,19 +83,19 @@ namespace SIM_DAL
 
                         meshes.Add(mm);
 
-                        allss.Add(TB_Mesh.getSQL(mm));
+                        allSql.Add(TB_Mesh.getSQL(mm));
                     }
 
 
                 }
                 else {
                     int j = 0;
-                    foreach (var pts0 in item.all_PtStr)
+                    foreach (var ptStr in item.all_PtStr)
                     {
                         SIM_Model.TB_Point p = new SIM_Model.TB_Point(i);
 
                         p.I_PtIndex = j;
-                        string[] ap = pts0.Split(' ');
+                        string[] ap = ptStr.Split(' ');
 
                         p.F_PtX = double.Parse(ap[1], System.Globalization.CultureInfo.InvariantCulture);
                         p.F_PtY = double.Parse(ap[2], System.Globalization.CultureInfo.InvariantCulture);
@@ -103,44 +103,44 @@ namespace SIM_DAL
 
                         pts.Add(p);
 
-                        allss.Add(TB_Point.getSQL(p));
+                        allSql.Add(TB_Point.getSQL(p));
                         j++;
                     }
                     int MatID = 0;
-                    foreach (var pts0 in item.all_FaceStr)
+                    foreach (var faceStr in item.all_FaceStr)
                     {
-                        if (pts0.IndexOf("m") > -1)
+                        if (faceStr.IndexOf("m") > -1)
                         {
                             SIM_Model.TB_Material mat = new SIM_Model.TB_Material(i);
 
-                            string[] ss = pts0.Split(' ');
+                            string[] ss = faceStr.Split(' ');
 
                             mat.C_RGB = ss[1];
                             mat.F_Opacity = double.Parse(ss[2], System.Globalization.CultureInfo.InvariantCulture);
 
-                            bool abc =false ;
+                            bool isExist =false ;
 
                             foreach (var cc in mats)
                             {
                                 if (cc.C_RGB == mat.C_RGB && cc.F_Opacity == mat.F_Opacity) {
                                     MatID = cc.I_MaterialID;
-                                    abc = true;
+                                    isExist = true;
                                     break;
                                 }
                             }
 
-                            if (!abc)
+                            if (!isExist)
                             {
                                 mat.I_MaterialID = mats.Count;
                                 MatID = mat.I_MaterialID;
                                 mats.Add(mat);
-                                allss.Add(TB_Material.getSQL(mat));
+                                allSql.Add(TB_Material.getSQL(mat));
                             }
 
                         }
                         else {
                             SIM_Model.TB_Face f = new SIM_Model.TB_Face(i);
-                            string[] ss = pts0.Split(' ');
+                            string[] ss = faceStr.Split(' ');
 
                             f.I_MaterialID = MatID;
                             f.F_Face1 = int.Parse(ss[1]);
@@ -149,17 +149,17 @@ namespace SIM_DAL
                             f.C_FaceVN = "0,0,1";
                             faces.Add(f);
 
-                            allss.Add(TB_Face.getSQL(f));
+                            allSql.Add(TB_Face.getSQL(f));
                         }
 
                         
                     }
 
-                    foreach (var pts0 in item.all_ProMat)
+                    foreach (var proStr in item.all_ProMat)
                     {
                         SIM_Model.TB_Mesh m = new SIM_Model.TB_Mesh(i);
 
-                        string[] ss0 = pts0.Split(' ');
+                        string[] ss0 = proStr.Split(' ');
                         m.C_MeshMat = ss0[1];
                         string[] ss = ss0[2].Split(';');
                         m.I_BIMID = int.Parse(ss[0]);
@@ -169,12 +169,12 @@ namespace SIM_DAL
 
                         meshes.Add(m);
 
-                        allss.Add(TB_Mesh.getSQL(m));
+                        allSql.Add(TB_Mesh.getSQL(m));
                     }
                   }
             }
-            if(allss.Count>0)
-                SQLiteUtility.DbHelperSQLite.ExecuteSqlTran(allss);
+            if(allSql.Count>0)
+                SQLiteUtility.DbHelperSQLite.ExecuteSqlTran(allSql);
         }
     }
 }

@@ -26,20 +26,20 @@ namespace SIM_DAL
         /// </summary>
         public static string getSQL(SIM_Model.TB_Face model)
         {
-            string str1, str2, str3, str4, str5, str6;
+            string str_I_GeoID, str_I_MaterialID, str_F_Face1, str_F_Face2, str_F_Face3, str_C_FaceVN;
 
-            str1 = "'" + model.I_GeoID.ToString() + "',";
-            str2 = "'" + model.I_MaterialID.ToString() + "',";
-            str3 = "'" + model.F_Face1.ToString() + "',";
-            str4 = "'" + model.F_Face2.ToString() + "',";
-            str5 = "'" + model.F_Face3.ToString() + "',";
+            str_I_GeoID = "'" + model.I_GeoID.ToString() + "',";
+            str_I_MaterialID = "'" + model.I_MaterialID.ToString() + "',";
+            str_F_Face1 = "'" + model.F_Face1.ToString() + "',";
+            str_F_Face2 = "'" + model.F_Face2.ToString() + "',";
+            str_F_Face3 = "'" + model.F_Face3.ToString() + "',";
             // Null C_FaceVN becomes an empty string, and single quotes are doubled so a value such
             // as a'b stays one literal instead of ending the string early.
-            str6 = "'" + (model.C_FaceVN ?? "").Replace("'", "''") + "'";
+            str_C_FaceVN = "'" + (model.C_FaceVN ?? "").Replace("'", "''") + "'";
 
             string strSql;
             strSql = "insert into TB_Face(I_GeoID,I_MaterialID,F_Face1,F_Face2,F_Face3,C_FaceVN) values (";
-            strSql = strSql + str1 + str2 + str3 + str4 + str5 + str6 + ")";
+            strSql = strSql + str_I_GeoID + str_I_MaterialID + str_F_Face1 + str_F_Face2 + str_F_Face3 + str_C_FaceVN + ")";
 
             return strSql;
         }

@@ -22,20 +22,20 @@ namespace SIM_DAL
         /// </summary>
         public static string getSQL(SIM_Model.TB_Material model)
         {
-            string str1, str2, str3, str4;
+            string str_I_GeoID, str_I_MaterialID, str_C_RGB, str_F_Opacity;
 
-            str1 = "'" + model.I_GeoID.ToString() + "',";
-            str2 = "'" + model.I_MaterialID.ToString() + "',";
+            str_I_GeoID = "'" + model.I_GeoID.ToString() + "',";
+            str_I_MaterialID = "'" + model.I_MaterialID.ToString() + "',";
             // Null C_RGB becomes an empty string and single quotes are doubled, so the quoted
             // literal stays closed.
-            str3 = "'" + (model.C_RGB ?? "").Replace("'", "''") + "',";
+            str_C_RGB = "'" + (model.C_RGB ?? "").Replace("'", "''") + "',";
             // F_Opacity uses the invariant culture, so 0.5 stays "0.5" and is stored as a number
             // on a machine whose decimal separator is a comma.
-            str4 = "'" + model.F_Opacity.ToString(System.Globalization.CultureInfo.InvariantCulture) + "'";
+            str_F_Opacity = "'" + model.F_Opacity.ToString(System.Globalization.CultureInfo.InvariantCulture) + "'";
 
             string strSql;
             strSql = "insert into TB_Material(I_GeoID,I_MaterialID,C_RGB,F_Opacity) values (";
-            strSql = strSql + str1 + str2 + str3 + str4 + ")";
+            strSql = strSql + str_I_GeoID + str_I_MaterialID + str_C_RGB + str_F_Opacity + ")";
 
             return strSql;
         }

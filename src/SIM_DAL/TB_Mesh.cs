@@ -22,7 +22,7 @@ namespace SIM_DAL
         {
             // Builds a literal INSERT for TB_Mesh so that many of them can run together in one
             // transaction.
-            string str_I_BIMID, str_I_GeoID, str_I_MeshType, str_I_Specialty, C_MeshMat, str_C_BIMPro;
+            string str_I_BIMID, str_I_GeoID, str_I_MeshType, str_I_Specialty, str_C_MeshMat, str_C_BIMPro;
 
             str_I_BIMID = "'" + model.I_BIMID.ToString() + "',";
             str_I_GeoID = "'" + model.I_GeoID.ToString() + "',";
@@ -30,12 +30,12 @@ namespace SIM_DAL
             str_I_Specialty = "'" + model.I_Specialty.ToString() + "',";
             // Both text columns turn null into an empty string and double single quotes to keep
             // each literal closed.
-            C_MeshMat = "'" + (model.C_MeshMat ?? "").Replace("'", "''") + "',";
+            str_C_MeshMat = "'" + (model.C_MeshMat ?? "").Replace("'", "''") + "',";
             str_C_BIMPro = "'" + (model.C_BIMPro ?? "").Replace("'", "''") + "'";
 
             string strSql;
             strSql = "insert into TB_Mesh(I_BIMID,I_GeoID,I_MeshType,I_Specialty,C_MeshMat,C_BIMPro) values (";
-            strSql = strSql + str_I_BIMID + str_I_GeoID + str_I_MeshType + str_I_Specialty + C_MeshMat + str_C_BIMPro + ")";
+            strSql = strSql + str_I_BIMID + str_I_GeoID + str_I_MeshType + str_I_Specialty + str_C_MeshMat + str_C_BIMPro + ")";
 
             return strSql;
 

@@ -514,9 +514,9 @@ namespace SQLiteUtility
                 try
                 {
                     conn.Open();
-                    System.Data.SQLite.SQLiteDataAdapter command = new SQLiteDataAdapter(SQLString, conn);
-                    command.SelectCommand.CommandTimeout = Times;
-                    command.Fill(ds, "ds");
+                    System.Data.SQLite.SQLiteDataAdapter da = new SQLiteDataAdapter(SQLString, conn);
+                    da.SelectCommand.CommandTimeout = Times;
+                    da.Fill(ds, "ds");
                 }
                 catch (System.Data.SQLite.SQLiteException ex)
                 {
