@@ -628,8 +628,8 @@ namespace TELREBEX.MeshPoly
             if (cirCount == 0)
             {
                 DgnModel model = Session.Instance.GetActiveDgnModel();
-                var LineCollection = model.GetGraphicElements();
-                foreach (Bentley.DgnPlatformNET.Elements.Element ec in LineCollection)
+                var eleCollection = model.GetGraphicElements();
+                foreach (Bentley.DgnPlatformNET.Elements.Element ec in eleCollection)
                 {
                     // Only the first displayable element sets gFirPt; later ones are only counted.
                     if (!isGetFirPt)

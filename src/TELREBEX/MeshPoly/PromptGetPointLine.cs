@@ -135,7 +135,7 @@ namespace TELREBEX.MeshPoly
             List<DPoint3d> listStaPts = new List<DPoint3d>();  // 曲线开始点
             List<DPoint3d> listEndPts = new List<DPoint3d>();  // 曲线结束点
             CurveVector curve = null;  // 曲线容器状
-            DPoint3d StaEnd = DPoint3d.Zero;  // 曲线开始点
+            DPoint3d StaPoint = DPoint3d.Zero;  // 曲线开始点
             DPoint3d EndPoint = DPoint3d.Zero;  // 曲线结束点
             // 得到列表中曲线的起止点
             while (enu.MoveNext())
@@ -149,8 +149,8 @@ namespace TELREBEX.MeshPoly
                     list.Add(v);
                     BSplineCurveElement e = v as BSplineCurveElement;
                     curve = e.GetCurveVector();
-                    curve.GetStartEnd(out StaEnd, out EndPoint);
-                    listStaPts.Add(StaEnd);
+                    curve.GetStartEnd(out StaPoint, out EndPoint);
+                    listStaPts.Add(StaPoint);
                     listEndPts.Add(EndPoint);
                 }
                 else if (v.ElementType == MSElementType.ComplexString)
@@ -158,8 +158,8 @@ namespace TELREBEX.MeshPoly
                     list.Add(v);
                     ComplexStringElement e = v as ComplexStringElement;
                     curve = e.GetCurveVector();
-                    curve.GetStartEnd(out StaEnd, out EndPoint);
-                    listStaPts.Add(StaEnd);
+                    curve.GetStartEnd(out StaPoint, out EndPoint);
+                    listStaPts.Add(StaPoint);
                     listEndPts.Add(EndPoint);
                 }
                 else if (v.ElementType == MSElementType.LineString)
@@ -167,8 +167,8 @@ namespace TELREBEX.MeshPoly
                     list.Add(v);
                     LineStringElement e = v as LineStringElement;
                     curve = e.GetCurveVector();
-                    curve.GetStartEnd(out StaEnd, out EndPoint);
-                    listStaPts.Add(StaEnd);
+                    curve.GetStartEnd(out StaPoint, out EndPoint);
+                    listStaPts.Add(StaPoint);
                     listEndPts.Add(EndPoint);
                 }
                 else if (v.ElementType == MSElementType.Line)
@@ -176,8 +176,8 @@ namespace TELREBEX.MeshPoly
                     list.Add(v);
                     LineElement e = v as LineElement;
                     curve = e.GetCurveVector();
-                    curve.GetStartEnd(out StaEnd, out EndPoint);
-                    listStaPts.Add(StaEnd);
+                    curve.GetStartEnd(out StaPoint, out EndPoint);
+                    listStaPts.Add(StaPoint);
                     listEndPts.Add(EndPoint);
                 }
                 else if (v.ElementType == MSElementType.Arc)
@@ -185,8 +185,8 @@ namespace TELREBEX.MeshPoly
                     list.Add(v);
                     ArcElement e = v as ArcElement;
                     curve = e.GetCurveVector();
-                    curve.GetStartEnd(out StaEnd, out EndPoint);
-                    listStaPts.Add(StaEnd);
+                    curve.GetStartEnd(out StaPoint, out EndPoint);
+                    listStaPts.Add(StaPoint);
                     listEndPts.Add(EndPoint);
                 }
 

@@ -135,13 +135,13 @@ namespace TELREBEX.Util
                 ItemTypeCreate(itemLibName, itemTypeName, sPropertys);
             }
             // Step 2:用户数据赋值
-            ItemTypeUtil ttau = new ItemTypeUtil();
+            ItemTypeUtil itemTypeUtil = new ItemTypeUtil();
             // Step 3:记录单元和ItemType关联起来
             ElementId elementId = element.ElementId;
-            ttau.AppendItemTypeToElement(element, itemLibName, itemTypeName);
+            itemTypeUtil.AppendItemTypeToElement(element, itemLibName, itemTypeName);
             // Step 4:设置属性值
-            ttau.ItemTypeAttach(elementId, itemLibName, itemTypeName, sPropertys[0], id);
-            ttau.ItemTypeAttach(elementId, itemLibName, itemTypeName, sPropertys[1], length.ToString());
+            itemTypeUtil.ItemTypeAttach(elementId, itemLibName, itemTypeName, sPropertys[0], id);
+            itemTypeUtil.ItemTypeAttach(elementId, itemLibName, itemTypeName, sPropertys[1], length.ToString());
         }
 
         //添加ItemType类型的元素属性
