@@ -57,7 +57,7 @@ namespace Bentley.GeometryNET
         public static DTransform3d Identity { get { return new DTransform3d(DMatrix3d.Identity); } }
         public DTransform3d(DMatrix3d matrix) : this(matrix, new DVector3d(0, 0, 0)) { }
         private DTransform3d(DMatrix3d matrix, DVector3d translation) { this.matrix = matrix; this.translation = translation; }
-        public DMatrix3d Matrix { get { return matrix; } }
+        internal DMatrix3d Matrix { get { return matrix; } }
         public static DTransform3d FromTranslation(DVector3d v) { return new DTransform3d(DMatrix3d.Identity, v); }
         public static DTransform3d FromTranslation(DPoint3d p) { return FromTranslation(new DVector3d(p.X, p.Y, p.Z)); }
         public static DTransform3d Scale(double x, double y, double z) { return new DTransform3d(new DMatrix3d(x, 0, 0, 0, y, 0, 0, 0, z)); }
